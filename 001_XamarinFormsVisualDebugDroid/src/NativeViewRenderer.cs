@@ -25,8 +25,7 @@ namespace XamarinForms.VisualDebug.Droid
             if (nativeView.Width <= 0 || nativeView.Height <= 0)
             { return new byte[0]; }
 
-            Bitmap image = this.BitmapFromView(nativeView);
-
+            using (Bitmap image = this.BitmapFromView(nativeView))
             using (MemoryStream stream = new MemoryStream())
             {
                 image.Compress(Bitmap.CompressFormat.Png, 0, stream);
