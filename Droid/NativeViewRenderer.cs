@@ -4,7 +4,7 @@ using Android.Graphics;
 using Android.Views;
 using Xamarin.Forms;
 using XamarinForms.VisualDebug.Core;
-using AndroidRenderer = Xamarin.Forms.Platform.Android.Platform;
+using AndroidPlatform = Xamarin.Forms.Platform.Android.Platform;
 using View = Android.Views.View;
 
 namespace XamarinForms.VisualDebug.Droid
@@ -46,7 +46,7 @@ namespace XamarinForms.VisualDebug.Droid
         {
             Context context = Forms.Context;
 
-            var renderer = AndroidRenderer.CreateRendererWithContext(view, context);
+            var renderer = AndroidPlatform.CreateRendererWithContext(view, context);
 
             var nativeView = renderer.View;
 
