@@ -57,11 +57,9 @@ namespace XamarinForms.VisualDebug.Droid
 
             var scaledHeight = view.Height * deviceDensity;
 
-            var (_, _, width, height) = new Rectangle(0, 0, scaledWidth, scaledHeight);
+            nativeView.LayoutParameters = new ViewGroup.LayoutParams((int)scaledWidth, (int)scaledHeight);
 
-            nativeView.LayoutParameters = new ViewGroup.LayoutParams((int)width, (int)height);
-
-            nativeView.Layout(0, 0, (int)width, (int)height);
+            nativeView.Layout(0, 0, (int)scaledWidth, (int)scaledHeight);
 
             return nativeView;
         }
